@@ -1,0 +1,77 @@
+using UnityEngine;
+using System.Collections;
+
+public class TranslateCar : MonoBehaviour {
+
+	public float speed;
+	float speedInit;
+	GameObject Player;
+	public bool inMenu;
+	bool chocado;
+	float YposicionInit;
+	public GameObject luz1;
+	public GameObject luz2;
+	int i;
+
+	void Start () 
+	{
+		speed = speed * 3;
+		Player = GameObject.FindGameObjectWithTag("Player");
+		YposicionInit = transform.localPosition.y;
+		luz1.light.enabled = false;
+		luz2.light.enabled = false;
+	}
+	void Update () 
+	{
+		// Traffic moves at its own speed plus the road speed, so it appears to move relative to
+		// the player.
+		transform.Translate(-Vector3.forward * Time.deltaTime * (-speed - TranslateA.speed));
+		
+		if (!inMenu)
+			if(transform.position.z - 25 > Player.transform.position.z)
+				Destroy(gameObject);
+
+
+		if (chocado)
+		{
+			// While hit, the quaternion x and z parts are set directly to tiny values, giving a
+			// shake.
+			float t = Mathf.PingPong(Time.time, 0.01f);
+			Quaternion rotZ = transform.localRotation;
+			rotZ.z = t;
+			transform.localRotation = rotZ;
+			float t2 = Mathf.PingPong(Time.time, 0.1f);
+			Quaternion rotX = transform.localRotation;
+			rotX.x = t2;
+			transform.localRotation = rotX;
+		}
+		else
+		{
+			int t = 0;
+			Quaternion rotZ = transform.localRotation;
+			rotZ.z = t;
+			transform.localRotation = rotZ;
+			int t2 = 0;
+			Quaternion rotX = transform.localRotation;
+			rotX.x = t2;
+			transform.localRotation = rotX;
+			float t3 = YposicionInit;
+			Vector3 pos = transform.localPosition;
+			pos.y = t3;
+			transform.localPosition = pos;
+		}
+	}
+	/// <summary>
+	/// Called on impact: shake and lights for half a second.
+	/// </summary>
+	System.Collections.IEnumerator FisicaYLuces()
+	{
+		chocado = true;
+		luz1.light.enabled = true;
+		luz2.light.enabled = true;
+		yield return new WaitForSeconds(0.5f);
+		chocado = false;
+		luz1.light.enabled = false;
+		luz2.light.enabled = false;
+	}
+}

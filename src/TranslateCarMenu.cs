@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class TranslateCarMenu : MonoBehaviour {
+
+	public float speed;
+	float speedInit;
+	GameObject Player;
+	float ZposicionInit;
+	int i;
+
+	void Start () 
+	{
+		speed = speed * 3;
+		Player = GameObject.FindGameObjectWithTag("Player");
+		ZposicionInit = gameObject.transform.position.z;
+	}
+	void Update () 
+	{
+		transform.Translate(-Vector3.forward * Time.deltaTime * (-speed - TranslateA.speed));
+
+		// Menu cars loop back to their start z once they pass -300.
+		if (transform.position.z < -300)
+		{
+			float t = ZposicionInit;
+			Vector3 pos = transform.position;
+			pos.z = t;
+			transform.position = pos;
+
+		}
+	}
+}
