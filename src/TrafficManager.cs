@@ -21,9 +21,9 @@ public class TrafficManager : MonoBehaviour {
 		Instantiate(Nitros[j]);
 	}
 	/// <summary>
-	/// In UnityScript Main runs like Start; the nitro interval is drawn once, not per spawn.
+	/// The nitro interval is drawn once, not per spawn.
 	/// </summary>
-	void Main () 
+	void Start () 
 	{
 		InvokeRepeating("InstanciaTrafico", 0, time);
 		InvokeRepeating("InstanciaNitro", 0, Random.Range(nitroTimeMIN, nitroTimeMAX));

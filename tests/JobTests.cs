@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -111,10 +112,26 @@ public class JobTests
 	}
 
 	[Fact]
+	public void TrafficManager_SpawnsAWaveEveryTimeSeconds_AndANitroAtAnIntervalDrawnOnce()
+	{
+		Race();
+		var nitros = new List<float>();
+		while (Time.time < 13)
+		{
+			Host.Run(1 / 30f);
+			if (Engine.scene.Count(g => g.name == "Nitro(Clone)") > nitros.Count)
+				nitros.Add(Time.time);
+		}
+		Assert.Equal(4, Engine.scene.Count(g => g.name == "Tanda(Clone)"));
+		Assert.InRange(nitros[1] - nitros[0], 3, 6);
+		Assert.Equal(nitros[1] - nitros[0], nitros[2] - nitros[1], 1);
+	}
+
+	[Fact]
 	public void TrafficCars_MoveAgainstTheRoad_AreDestroyedPastThePlayer_AndShakeAndLightWhenHit()
 	{
 		Race();
-		UnityEngine.Object.Instantiate(Find("TrafficManager").GetComponent<TrafficManager>().Tandas[0]);
+		Host.Run(0.1f);
 		TranslateA.speed = -101;
 		var car = Find("Car2");
 		var z = car.transform.position.z;
@@ -249,11 +266,13 @@ public class JobTests
 	public void Rotate_WheelsTurnWithRoadSpeed_PickupsSpin_AndDestruirRemovesThem()
 	{
 		Race();
-		UnityEngine.Object.Instantiate(Find("TrafficManager").GetComponent<TrafficManager>().Nitros[0]);
+		Host.Run(0.1f);
+		var nitro = Find("Nitro(Clone)").transform.localEulerAngles.y;
+		var wheel = Find("Wheel").transform.localEulerAngles.x;
 		TranslateA.speed = -101;
 		Host.Run(1 / 30f);
-		Assert.Equal(101 * 100 / 30f, Find("Wheel").transform.localEulerAngles.x, 1);
-		Assert.Equal(3, Find("Nitro(Clone)").transform.localEulerAngles.y, 2);
+		Assert.Equal(wheel + 101 * 100 / 30f, Find("Wheel").transform.localEulerAngles.x, 1);
+		Assert.Equal(nitro + 3, Find("Nitro(Clone)").transform.localEulerAngles.y, 2);
 		Find("Nitro(Clone)").SendMessage("Destruir");
 		Assert.Null(Find("Nitro(Clone)"));
 	}
