@@ -65,18 +65,19 @@ int speedMaxima = 101;
 				flag2 = true;
 				speedAux = speed;
 			}
-			// Braking raises speed toward zero but only 50 units below where the touch began.
+			// Braking raises speed toward zero by freno a second, but only 50 units below where the
+			// touch began.
 			if(Mathf.Abs(speedAux) - Mathf.Abs(speed) < 50)
-				speed += 15 * Time.deltaTime;
+				speed += freno * Time.deltaTime;
 		}
 		else
 		{
 			flag2 = false;
 		}
-		// Speed keeps falling by 5 per second until it reaches -speedMaxima.
+		// Speed keeps falling by aceleracion per second until it reaches -speedMaxima.
 		if (speed > -speedMaxima)
 		{
-			speed = speed - 5 * Time.deltaTime;
+			speed = speed - aceleracion * Time.deltaTime;
 		}
 		transform.Translate(-Vector3.forward * Time.deltaTime * (speed));
  

@@ -85,16 +85,30 @@ public class JobTests
 		Assert.False(icon.enabled);
 	}
 
-	[Fact]
-	public void RoadSpeed_FallsToTheTopSpeed_AndATouchBrakesAtMost50()
+	[Theory]
+	[InlineData("car", 1, 7, 15, 101)]
+	[InlineData("car", 2, 9, 15, 101)]
+	[InlineData("car", 3, 13, 15, 111)]
+	[InlineData("car", 4, 15, 15, 121)]
+	[InlineData("car", 5, 5, 15, 101)]
+	[InlineData("freno", 1, 5, 17, 101)]
+	[InlineData("freno", 2, 5, 19, 101)]
+	[InlineData("freno", 3, 5, 21, 101)]
+	[InlineData("freno", 4, 5, 23, 101)]
+	[InlineData("freno", 5, 5, 15, 101)]
+	public void RoadSpeed_FallsByTheCarsRateToItsTopSpeed_AndATouchBrakesByFrenoAtMost50(string setting, int value, float aceleracion, float freno, float top)
 	{
-		Race();
-		TranslateA.speed = -100;
+		Race(setting, value);
+		Assert.Equal(-aceleracion / 30, TranslateA.speed, 4);
+		TranslateA.speed = 1 - top;
 		Host.Run(1);
-		Assert.InRange(TranslateA.speed, -101.17f, -101);
+		Assert.InRange(TranslateA.speed, -top - aceleracion / 30, -top);
+		TranslateA.speed = -60;
 		Touch();
-		Host.Run(10);
-		Assert.InRange(TranslateA.speed, -51.2f, -50.8f);
+		Host.Run(1 / 30f);
+		Assert.Equal(-60 + (freno - aceleracion) / 30, TranslateA.speed, 4);
+		Host.Run(15);
+		Assert.True(TranslateA.speed < -10 + freno / 30);
 	}
 
 	[Fact]
