@@ -244,7 +244,7 @@ namespace UnityEngine
 			copy.name = original.name + "(Clone)";
 			copy.activeSelf = true;
 			foreach (var pair in copies)
-				if (pair.Key is Component && !(pair.Key is Transform))
+				if (pair.Key is Component)
 					foreach (var field in pair.Key.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 						field.SetValue(pair.Value, Remap(field.GetValue(pair.Key), copies));
 			return copy;
