@@ -88,7 +88,7 @@ public static class Host
 			+ $" timer={(timer.enabled ? timer.text : "")} points={(points.enabled ? points.text : "")}";
 	}
 
-	static IEnumerable<T> All<T>() where T : Component => Engine.scene.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(c => c != null);
+	public static IEnumerable<T> All<T>() where T : Component => Engine.scene.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(c => c != null);
 
 	static GameObject Obj(string name, Transform parent = null, float x = 0, float z = 0, float turn = 0)
 	{

@@ -30,7 +30,6 @@ public class JobTests
 	}
 
 	static GameObject Find(string name) => GameObject.Find(name);
-	static int Count<T>() where T : Component => Engine.scene.Count(g => g.activeInHierarchy && g.GetComponent<T>() != null);
 	static string Sparks() => string.Join(",", new[] { "SparksIZQ", "SparksIZQ2", "SparksDCH", "SparksDCH2" }.Where(n => Find(n).particleEmitter.emit));
 	string[] Lines() => log.ToString().Split('\n').Select(l => l.Trim()).Where(l => l != "").ToArray();
 	static void Touch() => Input.touches = new[] { new Touch { position = new Vector2(120, 40) }, new Touch { position = new Vector2(300, 200) } };
@@ -119,10 +118,10 @@ public class JobTests
 		var road = Find("Road").transform;
 		road.position = new Vector3(0, 0, 399);
 		Host.Run(1);
-		Assert.Equal(2, Count<TranslateA>());
+		Assert.Equal(2, Host.All<TranslateA>().Count());
 		Assert.Equal(road.position.z - 950, Find("Autovia(Clone)").transform.position.z, 2);
 		road.gameObject.SendMessage("Destruir");
-		Assert.Equal(1, Count<TranslateA>());
+		Assert.Equal(1, Host.All<TranslateA>().Count());
 	}
 
 	[Fact]
@@ -160,7 +159,7 @@ public class JobTests
 		Assert.False(traffic.luz1.light.enabled || traffic.luz2.light.enabled);
 		Assert.Equal(0, car.transform.localRotation.x);
 		Host.Run(2);
-		Assert.Equal(0, Count<TranslateCar>());
+		Assert.Equal(0, Host.All<TranslateCar>().Count());
 	}
 
 	[Fact]
