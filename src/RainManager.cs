@@ -29,6 +29,7 @@ public class RainManager : MonoBehaviour {
 	void Start () 
 	{
 		fogInit = RenderSettings.fogDensity;
+		rainFog = false;
 		StartCoroutine(WaitRain());
 	}
 	/// <summary>
@@ -68,9 +69,8 @@ public class RainManager : MonoBehaviour {
 			RenderSettings.fogDensity = Mathf.Lerp(RenderSettings.fogDensity, fogMAX, timeChangeFog * Time.deltaTime);
 		else
 		{
-			// The arguments are reversed compared with the branch above, so density and volume
-			// only drift back slowly.
-			RenderSettings.fogDensity = Mathf.Lerp(fogInit, RenderSettings.fogDensity, timeChangeFog * Time.deltaTime);
+			// Density drifts back slowly, as it rose.
+			RenderSettings.fogDensity = Mathf.Lerp(RenderSettings.fogDensity, fogInit, timeChangeFog * Time.deltaTime);
 			FX_Rain.audio.volume = Mathf.Lerp(0, FX_Rain.audio.volume, timeChangeFog * Time.deltaTime);
 		}	
 	}

@@ -26,9 +26,9 @@ public class Timer : MonoBehaviour {
 		guiText.enabled = true;
 		Points.guiText.enabled = true;
 		if (secondsAux < 10)
-			guiText.text = "0" + minutes + ":0" + secondsAux + " min";
+			guiText.text = minutes.ToString("00") + ":0" + secondsAux + " min";
 		else
-			guiText.text = "0" + minutes + ":" + secondsAux + " min";
+			guiText.text = minutes.ToString("00") + ":" + secondsAux + " min";
 
 		pointsInt = Mathf.RoundToInt(seconds);
 		Points.guiText.text = pointsInt + " POINTS";

@@ -92,6 +92,11 @@ int speedMaxima = 101;
 		
 		
 	}
+	// speed is static and outlives a level load, so each level's road starts at rest.
+	void OnLevelWasLoaded (int level)
+	{
+		speed = 0;
+	}
 	void Destruir ()
 	{
 		Destroy(gameObject);

@@ -234,6 +234,7 @@ public class JobTests
 	[Fact]
 	public void Rain_ThunderThenRainAndFog_ThenOffAndFogBack()
 	{
+		RainManager.rainFog = true;
 		Race();
 		var rain = Find("Rain");
 		bool thunder = false, rained = false;
@@ -254,7 +255,7 @@ public class JobTests
 		Assert.Contains("PlayOneShot thunder", log.ToString());
 		Assert.InRange(fog, 0.03f, 0.05f);
 		Host.Run(0.5f);
-		Assert.Equal(0.01f, RenderSettings.fogDensity, 3);
+		Assert.InRange(RenderSettings.fogDensity, 0.02f, fog);
 		Assert.Equal(0, rain.audio.volume);
 	}
 
@@ -273,6 +274,9 @@ public class JobTests
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Null(Find("Player"));
 		Assert.NotNull(Find("MenuCar0"));
+		Application.LoadLevel(0);
+		Race();
+		Assert.Equal(-5f / 30, TranslateA.speed, 4);
 	}
 
 	[Fact]

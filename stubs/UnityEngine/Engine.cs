@@ -157,6 +157,7 @@ namespace UnityEngine
 		public static List<GameObject> scene = new List<GameObject>();
 		static List<(MonoBehaviour owner, IEnumerator routine, float until, int frame)> waiting = new();
 		static int frame;
+		internal static bool loaded;
 
 		public static void Frame(float dt)
 		{
@@ -167,6 +168,9 @@ namespace UnityEngine
 			var fresh = Behaviours().Where(b => !b.started).ToList();
 			fresh.ForEach(b => b.started = true);
 			fresh.ForEach(b => Call(b, "Awake"));
+			if (loaded)
+				fresh.ForEach(b => Call(b, "OnLevelWasLoaded", Application.loadedLevel));
+			loaded = false;
 			fresh.ForEach(b => Call(b, "Start"));
 			foreach (var b in Behaviours().Where(b => b.started && b.enabled).ToList())
 				if (!b.gameObject.dead)
@@ -186,6 +190,7 @@ namespace UnityEngine
 			scene.Clear();
 			waiting.Clear();
 			frame = 0;
+			loaded = false;
 			Time.time = Time.deltaTime = Time.timeSinceLevelLoad = 0;
 			Time.timeScale = 1;
 			Input.acceleration = Vector3.zero;
@@ -318,6 +323,7 @@ namespace UnityEngine
 			foreach (var g in Engine.scene.Where(g => g.transform.parent == null && !g.kept).ToList())
 				g.Remove();
 			loadedLevel = index;
+			Engine.loaded = true;
 			Time.timeSinceLevelLoad = 0;
 		}
 	}
