@@ -16,7 +16,7 @@ public class Public : MonoBehaviour {
 	/// <summary>
 	/// The one-second wait lets the ads script set up before the requests.
 	/// </summary>
-	System.Collections.IEnumerator rutina()
+	IEnumerator rutina()
 	{
 		yield return new WaitForSeconds (1);
 		StartCoroutine ("Reqebanner");

@@ -35,14 +35,14 @@ public class RainManager : MonoBehaviour {
 	/// <summary>
 	/// Rain cycles without end: wait, thunder, rain, then wait again.
 	/// </summary>
-	System.Collections.IEnumerator WaitRain()
+	IEnumerator WaitRain()
 	{
 		// Random.Range with int arguments excludes the maximum, so the wait is nextRainMIN to
 		// nextRainMAX - 1 seconds.
-		yield return new WaitForSeconds(UnityEngine.Random.Range(nextRainMIN, nextRainMAX));
+		yield return new WaitForSeconds(Random.Range(nextRainMIN, nextRainMAX));
 		StartCoroutine(Rain());
 	}
-	System.Collections.IEnumerator Rain()
+	IEnumerator Rain()
 	{
 		// rainFog is toggled rather than set, so one Rain coroutine at a time keeps it in step.
 		rainFog = !rainFog;
@@ -52,7 +52,7 @@ public class RainManager : MonoBehaviour {
 		thunderLight.light.enabled = false;
 		FX_Rain.particleEmitter.emit= true;
 		FX_Rain.audio.volume = volumenRainSound;
-		yield return new WaitForSeconds(UnityEngine.Random.Range(rainMIN, rainMAX));
+		yield return new WaitForSeconds(Random.Range(rainMIN, rainMAX));
 		FX_Rain.particleEmitter.emit= false;
 		FX_Rain.audio.volume = 0;
 		rainFog = !rainFog;

@@ -21,7 +21,7 @@ public class Timer : MonoBehaviour {
 		secondsAux = (seconds - minutes * 60);
 	}
 
-	System.Collections.IEnumerator GameOver()
+	IEnumerator GameOver()
 	{
 		guiText.enabled = true;
 		Points.guiText.enabled = true;

@@ -64,7 +64,7 @@ public class TranslateCar : MonoBehaviour {
 	/// <summary>
 	/// Called on impact: shake and lights for half a second.
 	/// </summary>
-	System.Collections.IEnumerator FisicaYLuces()
+	IEnumerator FisicaYLuces()
 	{
 		chocado = true;
 		luz1.light.enabled = true;

@@ -30,7 +30,7 @@ public class TranslatePolice : MonoBehaviour {
 		else
 			transform.Translate(-Vector3.forward * Time.deltaTime * (-speed - TranslateA.speed));
 	}
-	System.Collections.IEnumerator TiempoBala()
+	IEnumerator TiempoBala()
 	{
 		if(!bulletTime)
 		{
