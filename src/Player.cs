@@ -22,8 +22,8 @@ public class Player : MonoBehaviour {
 	public GameObject guardaRailParticlesDCH2;
 	public bool ControlMovil;
 	// frenazo contra paredes (para reproducir ruido de frenazo)
-	private bool flag2;
-	private float speedAux;
+	private bool brakeStarted;
+	private float brakeStartSpeed;
 	
 	public GUITexture frenoGUI;
 
@@ -92,18 +92,18 @@ public class Player : MonoBehaviour {
 			if (TranslateA.speed < 0.1f)
 			{
 				Velocimeter.frenandose = true;
-				if (!flag2)
+				if (!brakeStarted)
 				{
-					flag2 = true;
-					speedAux = TranslateA.speed;
+					brakeStarted = true;
+					brakeStartSpeed = TranslateA.speed;
 				}
-				if(Mathf.Abs(speedAux) - Mathf.Abs(TranslateA.speed) < 50)
+				if(Mathf.Abs(brakeStartSpeed) - Mathf.Abs(TranslateA.speed) < 50)
 					TranslateA.speed += 15 * Time.deltaTime;
 			}
 		}
 		else
 		{
-			flag2 = false;
+			brakeStarted = false;
 			Velocimeter.frenandose = false;
 			guardaRailSoundGO.audio.volume = 0;
 			guardaRailParticlesDCH.particleEmitter.emit= false;

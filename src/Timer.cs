@@ -5,7 +5,7 @@ public class Timer : MonoBehaviour {
 
 	long seconds;
 	long minutes;
-	long secondsAux;
+	long leftoverSeconds;
 	public GameObject Points;
 	int pointsInt;
 	
@@ -18,17 +18,17 @@ public class Timer : MonoBehaviour {
 		// Score is whole seconds since the level loaded, split into minutes and leftover seconds.
 		seconds = (long)Time.timeSinceLevelLoad;
 		minutes = seconds / 60;
-		secondsAux = (seconds - minutes * 60);
+		leftoverSeconds = (seconds - minutes * 60);
 	}
 
 	IEnumerator GameOver()
 	{
 		guiText.enabled = true;
 		Points.guiText.enabled = true;
-		if (secondsAux < 10)
-			guiText.text = minutes.ToString("00") + ":0" + secondsAux + " min";
+		if (leftoverSeconds < 10)
+			guiText.text = minutes.ToString("00") + ":0" + leftoverSeconds + " min";
 		else
-			guiText.text = minutes.ToString("00") + ":" + secondsAux + " min";
+			guiText.text = minutes.ToString("00") + ":" + leftoverSeconds + " min";
 
 		pointsInt = Mathf.RoundToInt(seconds);
 		Points.guiText.text = pointsInt + " POINTS";

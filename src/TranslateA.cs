@@ -8,9 +8,9 @@ public class TranslateA : MonoBehaviour {
 
 static public float speed;
 public GameObject[] autovias;
-bool flag;
-bool flag2;
-float speedAux;
+bool spawned;
+bool brakeStarted;
+float brakeStartSpeed;
 int aceleracion = 5;
 int freno = 15;
 int speedMaxima = 101;
@@ -60,19 +60,19 @@ int speedMaxima = 101;
 	void Update () {
 		if (Input.GetMouseButton(0) && speed < 0.1f)
 		{
-			if (!flag2)
+			if (!brakeStarted)
 			{
-				flag2 = true;
-				speedAux = speed;
+				brakeStarted = true;
+				brakeStartSpeed = speed;
 			}
 			// Braking raises speed toward zero by freno a second, but only 50 units below where the
 			// touch began.
-			if(Mathf.Abs(speedAux) - Mathf.Abs(speed) < 50)
+			if(Mathf.Abs(brakeStartSpeed) - Mathf.Abs(speed) < 50)
 				speed += freno * Time.deltaTime;
 		}
 		else
 		{
-			flag2 = false;
+			brakeStarted = false;
 		}
 		// Speed keeps falling by aceleracion per second until it reaches -speedMaxima.
 		if (speed > -speedMaxima)
@@ -83,11 +83,11 @@ int speedMaxima = 101;
  
 		
 		// Past z 400 one new road piece is spawned 950 units behind, once per piece.
-		if(transform.position.z > 400 && !flag)
+		if(transform.position.z > 400 && !spawned)
 		{
 			int i = Random.Range(0, autovias.Length);
 			Instantiate(autovias[i], transform.position + new Vector3(0, 0, -950), transform.rotation);
-			flag = true;
+			spawned = true;
 		}			
 		
 		

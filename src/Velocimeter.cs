@@ -3,8 +3,8 @@ using UnityEngine;
 public class Velocimeter : MonoBehaviour {
 
 Quaternion rotacion;
-float speedAux;
-bool flag;
+float brakeStartSpeed;
+bool brakeStarted;
 static public bool frenandose;
 
 	void Start () {
@@ -16,17 +16,17 @@ static public bool frenandose;
 		// The needle only moves down while its parent angle is above 85.18819 degrees.
 		if ((Input.GetMouseButton(0) || frenandose) && transform.parent.localEulerAngles.y > 85.18819f)
 		{
-			if (!flag)
+			if (!brakeStarted)
 			{
-				flag = true;
-				speedAux = TranslateA.speed;
+				brakeStarted = true;
+				brakeStartSpeed = TranslateA.speed;
 			}
-			if(Mathf.Abs(speedAux) - Mathf.Abs(TranslateA.speed) < 50)
+			if(Mathf.Abs(brakeStartSpeed) - Mathf.Abs(TranslateA.speed) < 50)
 				transform.parent.Rotate(Vector3.up, 16 * Time.deltaTime);
 		}
 		else
 		{
-			flag = false;
+			brakeStarted = false;
 			if(TranslateA.speed > -100)
 				transform.parent.Rotate(-Vector3.up, 8 * Time.deltaTime);
 		}
