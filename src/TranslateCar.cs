@@ -4,14 +4,12 @@ using System.Collections;
 public class TranslateCar : MonoBehaviour {
 
 	public float speed;
-	float speedInit;
 	GameObject Player;
 	public bool inMenu;
 	bool chocado;
 	float YposicionInit;
 	public GameObject luz1;
 	public GameObject luz2;
-	int i;
 
 	void Start () 
 	{

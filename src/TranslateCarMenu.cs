@@ -3,10 +3,8 @@ using UnityEngine;
 public class TranslateCarMenu : MonoBehaviour {
 
 	public float speed;
-	float speedInit;
 	GameObject Player;
 	float ZposicionInit;
-	int i;
 
 	void Start () 
 	{
