@@ -116,14 +116,12 @@ public class Player : MonoBehaviour {
 			frenoGUI.enabled = true;
 			// The brake icon follows the first touch only; its inset is reset from the origin set
 			// in Start.
-			float posX = Input.GetTouch (0).position.x;
 			Rect a = frenoGUI.pixelInset;
-			a.x = posX;
+			a.x = Input.GetTouch (0).position.x;
 			frenoGUI.pixelInset = a;
 
-			float posY = Input.GetTouch (0).position.y;
 			Rect b = frenoGUI.pixelInset;
-			b.y = posY;
+			b.y = Input.GetTouch (0).position.y;
 			frenoGUI.pixelInset = b;
 		}
 		else

@@ -4,21 +4,17 @@ public class TrafficManager : MonoBehaviour {
 
 	public GameObject[] Tandas;
 	public float time;
-	int i;
-	int j;
 	public GameObject[] Nitros;
 	public float nitroTimeMIN;
 	public float nitroTimeMAX;
 
 	void InstanciaTrafico () 
 	{
-		i = Random.Range(0, Tandas.Length);
-		Instantiate(Tandas[i]);
+		Instantiate(Tandas[Random.Range(0, Tandas.Length)]);
 	}
 	void InstanciaNitro () 
 	{
-		j = Random.Range(0, Nitros.Length);
-		Instantiate(Nitros[j]);
+		Instantiate(Nitros[Random.Range(0, Nitros.Length)]);
 	}
 	/// <summary>
 	/// The nitro interval is drawn once, not per spawn.

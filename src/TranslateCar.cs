@@ -34,28 +34,23 @@ public class TranslateCar : MonoBehaviour {
 		{
 			// While hit, the quaternion x and z parts are set directly to tiny values, giving a
 			// shake.
-			float t = Mathf.PingPong(Time.time, 0.01f);
 			Quaternion rotZ = transform.localRotation;
-			rotZ.z = t;
+			rotZ.z = Mathf.PingPong(Time.time, 0.01f);
 			transform.localRotation = rotZ;
-			float t2 = Mathf.PingPong(Time.time, 0.1f);
 			Quaternion rotX = transform.localRotation;
-			rotX.x = t2;
+			rotX.x = Mathf.PingPong(Time.time, 0.1f);
 			transform.localRotation = rotX;
 		}
 		else
 		{
-			int t = 0;
 			Quaternion rotZ = transform.localRotation;
-			rotZ.z = t;
+			rotZ.z = 0;
 			transform.localRotation = rotZ;
-			int t2 = 0;
 			Quaternion rotX = transform.localRotation;
-			rotX.x = t2;
+			rotX.x = 0;
 			transform.localRotation = rotX;
-			float t3 = YposicionInit;
 			Vector3 pos = transform.localPosition;
-			pos.y = t3;
+			pos.y = YposicionInit;
 			transform.localPosition = pos;
 		}
 	}

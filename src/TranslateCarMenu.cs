@@ -19,9 +19,8 @@ public class TranslateCarMenu : MonoBehaviour {
 		// Menu cars loop back to their start z once they pass -300.
 		if (transform.position.z < -300)
 		{
-			float t = ZposicionInit;
 			Vector3 pos = transform.position;
-			pos.z = t;
+			pos.z = ZposicionInit;
 			transform.position = pos;
 
 		}
