@@ -7,12 +7,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job, through the example's scenes as the start lays them out; the engine's state is static.
-public class JobTests
+// A test for each part of the game, through the example's scenes as the start lays them out; the engine's state is static.
+public class GameTests
 {
 	readonly StringWriter log = new StringWriter();
 
-	public JobTests()
+	public GameTests()
 	{
 		Engine.Reset();
 		TranslateA.speed = 0;
