@@ -85,8 +85,7 @@ int speedMaxima = 101;
 		// Past z 400 one new road piece is spawned 950 units behind, once per piece.
 		if(transform.position.z > 400 && !spawned)
 		{
-			int i = Random.Range(0, autovias.Length);
-			Instantiate(autovias[i], transform.position + new Vector3(0, 0, -950), transform.rotation);
+			Instantiate(autovias[Random.Range(0, autovias.Length)], transform.position + new Vector3(0, 0, -950), transform.rotation);
 			spawned = true;
 		}			
 		
