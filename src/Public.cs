@@ -19,15 +19,15 @@ public class Public : MonoBehaviour {
 	IEnumerator rutina()
 	{
 		yield return new WaitForSeconds (1);
-		StartCoroutine ("Reqebanner");
-		StartCoroutine ("Reqeinter");
+		StartCoroutine ("RequestBanner");
+		StartCoroutine ("RequestInterstitial");
 
 	}
-	void Reqebanner()
+	void RequestBanner()
 	{
 		GoogleMobileAdsDemoScript.RequestBanner ();
 	}
-	void Reqeinter()
+	void RequestInterstitial()
 	{
 		GoogleMobileAdsDemoScript.RequestInterstitial();
 	}
